@@ -105,7 +105,7 @@ public class Star : MonoBehaviour
 
     /// <summary>
     /// Checks the neighbour one step in the given direction; matches need both physical touch and
-    /// the same tag as this star.
+    /// the same tag as the star being searched from.
     /// </summary>
     bool currentObjectCollidWith(Collider2D currentObjectCollider, int Row, int Col,string ColidSide)
     {
@@ -129,9 +129,8 @@ public class Star : MonoBehaviour
         if (OtherObjectToCompare == null)
             return false;
         Collider2D OtherObjectToCompareCollider = OtherObjectToCompare.GetComponent<Collider2D>();
-        // Compares against this star's tag, not the current object's, so all stars in a search are
-        // matched to the one it was called on.
-        if (currentObjectCollider.IsTouching(OtherObjectToCompareCollider) && this.tag == OtherObjectToCompare.tag)
+        // Compares against the tag of the star being searched from.
+        if (currentObjectCollider.IsTouching(OtherObjectToCompareCollider) && currentObjectCollider.tag == OtherObjectToCompare.tag)
             return true;
         return false;
 

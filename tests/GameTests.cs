@@ -184,4 +184,15 @@ public class GameTests
         Program.Command("wait 0.1");
         Assert.Equal("2,3(Clone)", star.name);
     }
+
+    [Fact]
+    public void TheTargetCountsOnlyGroupsOfOneColourSoTheLevelCanBeFinished()
+    {
+        Board("RRBRR");
+        Assert.Equal("2", Text("Target"));
+        Program.Command("tap 1,1");
+        Program.Command("tap 1,4");
+        Program.Command("wait 0.2");
+        Assert.Equal("Level 2", Text("Level"));
+    }
 }
