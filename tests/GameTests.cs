@@ -124,22 +124,22 @@ public class GameTests
     [Fact]
     public void ALevelEndsOnlyWithTheTargetMetAndNoGroupLeftThenTheBoardIsClearedAndRespawned()
     {
-        Board("RRG",
-              "BBY");
+        Board("RRBY",
+              "GGYB");
         Object.FindObjectOfType<PlayerScore>().Set_m_ExpectedScoreText(1);
         Program.Command("tap 2,1");
         Program.Command("wait 3");
         Assert.Equal("Level 1", Text("Level"));
-        Assert.Equal(4, Stars().Length);
+        Assert.Equal(6, Stars().Length);
         Program.Command("tap 1,1");
         Program.Command("wait 0.2");
         Assert.Equal("Level 2", Text("Level"));
         Program.Command("wait 5");
-        Assert.Equal(new[] { "Green Star", "Yellow Star" }, Engine.Objects.Where(o => o.GetComponent<Star>()).Select(o => o.tag).OrderBy(t => t));
+        Assert.Equal(new[] { "Yellow Star", "Yellow Star" }, Engine.Objects.Where(o => o.GetComponent<Star>()).Select(o => o.tag));
         Program.Command("wait 4");
         Assert.Empty(Stars());
         Program.Command("wait 2");
-        Assert.Equal(6, Stars().Length);
+        Assert.Equal(8, Stars().Length);
         Assert.Equal(Object.FindObjectOfType<Star>().ExpectedScore().ToString(), Text("Target"));
     }
 
