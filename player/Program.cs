@@ -57,6 +57,7 @@ public static class Program
             Console.WriteLine("unknown command: " + line.Trim() + " (play, tap R,C, wait S, quit)");
     }
 
+    /// <summary>A scene loads at the end of a frame and starts in the next, so a load takes two.</summary>
     static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
