@@ -46,13 +46,13 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in behaviours)
                 Call(behaviour, "Update");
             foreach (Coroutine coroutine in coroutines.ToList())
-                if (!coroutine.owner || coroutine.frame < frame && coroutine.due <= now + 1e-6 && !coroutine.Step())
+                if (!coroutine.owner || coroutine.frame < frame && Passed(coroutine.due) && !coroutine.Step())
                     coroutines.Remove(coroutine);
             List<Collider2D> colliders = Live<Collider2D>();
             foreach (Collider2D trigger in colliders.Where(c => c.isTrigger))
                 foreach (Collider2D other in colliders.Where(c => c.gameObject != trigger.gameObject && trigger.IsTouching(c)))
                     Send(trigger.gameObject, "OnTriggerStay2D", other);
-            foreach (var destroy in destroys.Where(d => d.due <= now + 1e-6).ToList())
+            foreach (var destroy in destroys.Where(d => Passed(d.due)).ToList())
             {
                 destroys.Remove(destroy);
                 destroy.obj.destroyed = true;
@@ -76,6 +76,9 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in Live<MonoBehaviour>())
                 Call(behaviour, "Awake");
         }
+
+        /// <summary>True once the game time has reached a due time, within float rounding of the frame lengths.</summary>
+        static bool Passed(double due) => due <= now + 1e-6;
 
         internal static List<T> Live<T>() => Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
 
