@@ -51,7 +51,7 @@ public class LevelManagement : MonoBehaviour
                 print("next level");
                 // Runs every frame while the condition holds, so these coroutines may start more
                 // than once before the stars are gone.
-                Coroutine exploiotion = StartCoroutine(RemoveStars());
+                StartCoroutine(RemoveStars());
                 DisplayLevelCompleteMessage();
                 StartCoroutine(GoToNextLevel());
             }
@@ -68,7 +68,7 @@ public class LevelManagement : MonoBehaviour
             m_playerScore.Set_m_EachLevelScore();            
             m_LevelCompletedAnimator.enabled = true;
             m_LevelCompletedAnimator.SetBool("NextLevel", true);
-            Coroutine respawnStar = StartCoroutine(m_StarManagement.GenerateStar(10));
+            StartCoroutine(m_StarManagement.GenerateStar(10));
             // The new target is the count computed at spawn plus the level, e.g. 3 + 2 = 5 on
             // level 2 until the respawn recalculates it.
             m_playerScore.Set_m_ExpectedScoreText(m_playerScore.Get_m_ExpectedScore() + m_level);
@@ -151,8 +151,7 @@ public class LevelManagement : MonoBehaviour
                 
                 if (currentObject != null)
                 {
-                int TmpListOfColliders = currentObject.GetComponent<Star>().GettingListOfColliderOnCurrentObject().Count;
-                if (TmpListOfColliders > 0)
+                if (currentObject.GetComponent<Star>().GettingListOfColliderOnCurrentObject().Count > 0)
                     return false;
                 }
                 

@@ -56,7 +56,7 @@ public class Star : MonoBehaviour
 
         while (true)
         {
-            foreach (string Star in vs.ToList())
+            foreach (string Star in vs)
             {
 
             /*****************************************************get game object and its name,its scipt name *******************************************/
@@ -80,13 +80,13 @@ public class Star : MonoBehaviour
                     vsnew.Add((row - 1) + "," + col + "(Clone)");
             }// end loop
          /*********** if current list is same as new list colide,it quit the loop and return current list  ********/
-            if (vs.SequenceEqual(vsnew.ToList().Distinct().ToList()))
+            if (vs.SequenceEqual(vsnew.Distinct()))
             {
                 return vs;
             }// end if condition
 
             /******************** else it will update currentlist to be count as list added as colide*******/
-            vs = vsnew.ToList().Distinct().ToList();
+            vs = vsnew.Distinct().ToList();
         }// end while
         
     }
@@ -143,7 +143,6 @@ public class Star : MonoBehaviour
     public int ExpectedScore()
     {
         HashSet<string> GroupsOfColldersToExplodeToCalculateExpectedScore = new HashSet<string>();
-        List<string> test = new List<string>();
         for (int i = 1; i <= 8;i++)
         { 
             for(int j =1;j<=8;j++)
@@ -158,7 +157,7 @@ public class Star : MonoBehaviour
                 }
                 while (true)
                 {
-                    foreach (string Star in vs.ToList())
+                    foreach (string Star in vs)
                     {
                         
                         /*****************************************************get game object and its name,its scipt name *******************************************/
@@ -185,7 +184,7 @@ public class Star : MonoBehaviour
                             vsnew.Add((row - 1) + "," + col + "(Clone)");
                     }// end loop
                      /*********** if current list is same as new list colide,it quit the loop and return current list  ********/
-                    if (vs.SequenceEqual(vsnew.ToList().Distinct().ToList()))
+                    if (vs.SequenceEqual(vsnew.Distinct()))
                     {
                         if (vs.Count > 1)
                         {
@@ -193,15 +192,14 @@ public class Star : MonoBehaviour
                             // stars produce one key, so the HashSet counts it once.
                             var ListOfColiders = vs.Select(s => new { Str = s, Split = s.Replace("(Clone)", "").Split(',') }).OrderByDescending(x => int.Parse(x.Split[0])).ThenByDescending(x => int.Parse(x.Split[1]));
                             List<string> SortingRowAndColDesc = ListOfColiders.Select(x => x.Str).ToList();
-                            test.Add(string.Join("|", vs.ToArray()));
-                            GroupsOfColldersToExplodeToCalculateExpectedScore.Add(string.Join("|", SortingRowAndColDesc.ToArray()));
+                            GroupsOfColldersToExplodeToCalculateExpectedScore.Add(string.Join("|", SortingRowAndColDesc));
                         }
 
                         break;
                     }// end if condition
 
                     /******************** else it will update currentlist to be count as list added as colide*******/
-                    vs = vsnew.ToList().Distinct().ToList();
+                    vs = vsnew.Distinct().ToList();
                 }// end while
             }// end for
 

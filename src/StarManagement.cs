@@ -37,7 +37,7 @@ public class StarManagement : MonoBehaviour
                 float unit = m_Stars[RandomStar].GetComponent<BoxCollider2D>().size.x;
                 float radius = m_Stars[RandomStar].GetComponent<BoxCollider2D>().edgeRadius;
                 // Columns are spaced wider than rows by an extra 1.005 units.
-                GameObject star = Instantiate(m_Stars[RandomStar], new Vector3(j * ((unit * 2) + radius + 1.005f), i * ((unit) * 2 + radius), 0), transform.rotation);
+                Instantiate(m_Stars[RandomStar], new Vector3(j * ((unit * 2) + radius + 1.005f), i * ((unit) * 2 + radius), 0), transform.rotation);
            }
         }
 
