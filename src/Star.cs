@@ -47,20 +47,20 @@ public class Star : MonoBehaviour
     {
 
         /* you have to get gameobject based on its name,coz we may have more than one complex bubble,so I can not attach complex class on specific gameObber */
-        List<string> vs = new List<string>();
+        List<string> group = new List<string>();
        
-        List<string> vsnew = new List<string>();
+        List<string> touching = new List<string>();
         // A lone star returns an empty list, because it is only added back when a neighbour links
         // to it.
-        vs.Add(this.gameObject.name);
+        group.Add(this.gameObject.name);
 
         while (true)
         {
-            foreach (string Star in vs)
+            foreach (string starName in group)
             {
 
             /*****************************************************get game object and its name,its scipt name *******************************************/
-                GameObject currentObject = GameObject.Find(Star);
+                GameObject currentObject = GameObject.Find(starName);
                 // Throws if a name in the list no longer matches a live object.
                 Collider2D currentObjectCollider = currentObject.GetComponent<Collider2D>();
                 // Names must be "row,col" with an optional "(Clone)" suffix; any other form fails
@@ -71,22 +71,22 @@ public class Star : MonoBehaviour
                 int col = Convert.ToInt32(GameObjectName[1]);
             /***************** get list of star/balle colide where the current star/ball touchs *******************/
                 if (currentObjectCollidWith(currentObjectCollider, row, col, "right"))
-                    vsnew.Add(row + "," + (col + 1) + "(Clone)");
+                    touching.Add(row + "," + (col + 1) + "(Clone)");
                 if (currentObjectCollidWith(currentObjectCollider, row, col, "left"))
-                    vsnew.Add(row + "," + (col - 1) + "(Clone)");
+                    touching.Add(row + "," + (col - 1) + "(Clone)");
                 if (currentObjectCollidWith(currentObjectCollider, row, col, "top"))
-                    vsnew.Add((row + 1) + "," + col + "(Clone)");
+                    touching.Add((row + 1) + "," + col + "(Clone)");
                 if (currentObjectCollidWith(currentObjectCollider, row, col, "down"))
-                    vsnew.Add((row - 1) + "," + col + "(Clone)");
+                    touching.Add((row - 1) + "," + col + "(Clone)");
             }// end loop
          /*********** if current list is same as new list colide,it quit the loop and return current list  ********/
-            if (vs.SequenceEqual(vsnew.Distinct()))
+            if (group.SequenceEqual(touching.Distinct()))
             {
-                return vs;
+                return group;
             }// end if condition
 
             /******************** else it will update currentlist to be count as list added as colide*******/
-            vs = vsnew.Distinct().ToList();
+            group = touching.Distinct().ToList();
         }// end while
         
     }
@@ -147,21 +147,21 @@ public class Star : MonoBehaviour
         { 
             for(int j =1;j<=8;j++)
             {
-                List<string> vs = new List<string>();
-                List<string> vsnew = new List<string>();
+                List<string> group = new List<string>();
+                List<string> touching = new List<string>();
                 string currentStar = i + "," + j + "(Clone)";
-                vs.Add(currentStar);
+                group.Add(currentStar);
                 if (currentStar==null)
                 {
                     break;
                 }
                 while (true)
                 {
-                    foreach (string Star in vs)
+                    foreach (string starName in group)
                     {
                         
                         /*****************************************************get game object and its name,its scipt name *******************************************/
-                        GameObject currentObject = GameObject.Find(Star);
+                        GameObject currentObject = GameObject.Find(starName);
                         // Only leaves the foreach; the while loop still continues with whatever
                         // neighbours were collected.
                         if (currentObject == null)
@@ -175,22 +175,22 @@ public class Star : MonoBehaviour
                         int col = Convert.ToInt32(GameObjectName[1]);
                         /***************** get list of star/balle colide where the current star/ball touchs *******************/
                         if (currentObjectCollidWith(currentObjectCollider, row, col, "right"))
-                            vsnew.Add(row + "," + (col + 1) + "(Clone)");
+                            touching.Add(row + "," + (col + 1) + "(Clone)");
                         if (currentObjectCollidWith(currentObjectCollider, row, col, "left"))
-                            vsnew.Add(row + "," + (col - 1) + "(Clone)");
+                            touching.Add(row + "," + (col - 1) + "(Clone)");
                         if (currentObjectCollidWith(currentObjectCollider, row, col, "top"))
-                            vsnew.Add((row + 1) + "," + col + "(Clone)");
+                            touching.Add((row + 1) + "," + col + "(Clone)");
                         if (currentObjectCollidWith(currentObjectCollider, row, col, "down"))
-                            vsnew.Add((row - 1) + "," + col + "(Clone)");
+                            touching.Add((row - 1) + "," + col + "(Clone)");
                     }// end loop
                      /*********** if current list is same as new list colide,it quit the loop and return current list  ********/
-                    if (vs.SequenceEqual(vsnew.Distinct()))
+                    if (group.SequenceEqual(touching.Distinct()))
                     {
-                        if (vs.Count > 1)
+                        if (group.Count > 1)
                         {
                             // Sorting the names makes the same group found from different starting
                             // stars produce one key, so the HashSet counts it once.
-                            var ListOfColiders = vs.Select(s => new { Str = s, Split = s.Replace("(Clone)", "").Split(',') }).OrderByDescending(x => int.Parse(x.Split[0])).ThenByDescending(x => int.Parse(x.Split[1]));
+                            var ListOfColiders = group.Select(s => new { Str = s, Split = s.Replace("(Clone)", "").Split(',') }).OrderByDescending(x => int.Parse(x.Split[0])).ThenByDescending(x => int.Parse(x.Split[1]));
                             List<string> SortingRowAndColDesc = ListOfColiders.Select(x => x.Str).ToList();
                             GroupsOfColldersToExplodeToCalculateExpectedScore.Add(string.Join("|", SortingRowAndColDesc));
                         }
@@ -199,7 +199,7 @@ public class Star : MonoBehaviour
                     }// end if condition
 
                     /******************** else it will update currentlist to be count as list added as colide*******/
-                    vs = vsnew.Distinct().ToList();
+                    group = touching.Distinct().ToList();
                 }// end while
             }// end for
 
