@@ -65,7 +65,7 @@ public class LevelManagement : MonoBehaviour
     {
         if (m_level <= 7)
         {
-            m_playerScore.Set_m_EachLevelScore();            
+            m_playerScore.Reset_m_EachLevelScore();            
             m_LevelCompletedAnimator.enabled = true;
             m_LevelCompletedAnimator.SetBool("NextLevel", true);
             StartCoroutine(m_StarManagement.GenerateStar(10));

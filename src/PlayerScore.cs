@@ -95,9 +95,9 @@ private void Update()
     }
 
     /// <summary>
-    /// Despite the name, this always resets the per-level score to zero.
+    /// Resets the per-level score to zero.
     /// </summary>
-    public void Set_m_EachLevelScore()
+    public void Reset_m_EachLevelScore()
     {
         this.m_EachLevelScore = 0;
     }
